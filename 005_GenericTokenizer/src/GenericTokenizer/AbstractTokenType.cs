@@ -1,0 +1,7 @@
+namespace GenericTokenizer
+{
+    public abstract class AbstractTokenType
+    {
+        protected AbstractTokenType() {}
+    }
+}

@@ -1,0 +1,6 @@
+namespace SunTestEnvLib {
+    /// <summary>
+    /// Signature for testcase members
+    /// </summary>
+    public delegate void SunTestCaseAction(TestCaseCtx ctx);
+}
