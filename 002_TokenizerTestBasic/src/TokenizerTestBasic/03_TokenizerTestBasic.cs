@@ -13,7 +13,7 @@ namespace _03_TokenizerTestBasic
 	{
 		static void Main(string[] args)
 		{
-			BasicTokenizer tokenizer = new BasicTokenizer(InputSource.CreateFromFile(Path.Combine(Environment.CurrentDirectory, "TestFiles", "03_TokenizerTestBasic", "TokenizerBasic_Test1.txt"), trim: true));
+			BasicTokenizer tokenizer = new BasicTokenizer(InputSource.CreateFromFile(Path.Combine(Environment.CurrentDirectory, "TestFiles", "03_TokenizerTestBasic", "TokenizerBasic_Test1.txt"), reportEndOfLine: true));
 
 			Token currentToken = tokenizer.ProcessToken();
 			while (currentToken is TokenEOF == false)
@@ -22,7 +22,7 @@ namespace _03_TokenizerTestBasic
 				currentToken = tokenizer.ProcessToken();
 			}
 
-			tokenizer = new BasicTokenizer(InputSource.CreateFromFile(Path.Combine(Environment.CurrentDirectory, "TestFiles", "03_TokenizerTestBasic", "TokenizerBasic_Test2.txt"), trim: true));
+			tokenizer = new BasicTokenizer(InputSource.CreateFromFile(Path.Combine(Environment.CurrentDirectory, "TestFiles", "03_TokenizerTestBasic", "TokenizerBasic_Test2.txt"), reportEndOfLine: true));
 
 			currentToken = tokenizer.ProcessToken();
 			while (currentToken is TokenEOF == false)
@@ -92,8 +92,15 @@ namespace _03_TokenizerTestBasic
 
 	class BasicTokenizer : AbstractTokenizer
 	{
+		private Token currentToken;
+
 		public BasicTokenizer(InputSource sourcefile) : base(sourcefile)
 		{
+		}
+
+		public override Token GetCurrentToken()
+		{
+			return currentToken;
 		}
 
 
@@ -158,6 +165,7 @@ namespace _03_TokenizerTestBasic
 				// Everything else
 				token = new DefaultTokenSymbol(source, TokenTypeTestBasic.SYMBOL);
 			}
+			currentToken = token;
 			return token;
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using GenericTokenizer;
+using DefaultToken = GenericTokenizer.DefaultToken;
 
 namespace _05_InputFromString {
     /// <summary>

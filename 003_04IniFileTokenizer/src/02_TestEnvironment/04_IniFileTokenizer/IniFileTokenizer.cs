@@ -1,11 +1,19 @@
 using GenericTokenizer;
+using DefaultToken = GenericTokenizer.DefaultToken;
 
 namespace _04_IniFileTokenizer
 {
     class IniFileTokenizer : AbstractTokenizer
     {
+        private Token currentToken;
+
         public IniFileTokenizer(InputSource sourcefile) : base(sourcefile)
         {
+        }
+
+        public override Token GetCurrentToken()
+        {
+            return currentToken;
         }
 
         public override Token ProcessToken()
@@ -38,6 +46,7 @@ namespace _04_IniFileTokenizer
                 tok = new IniFileToken.IniFileTokenString(source);
             }
 
+            currentToken = tok;
             return tok;
         }
     }

@@ -1,0 +1,25 @@
+#!/usr/bin/env bash
+# Builds the solution once, then runs every test from the project's root; ends with "N passed, M failed".
+cd "$(dirname "$0")/.." || exit 2
+dotnet build CompilersAndLanguages.slnx --nologo -v quiet || { echo "BUILD FAILED"; echo "0 passed, 1 failed"; exit 1; }
+
+passed=0 failed=0
+verdict() {
+  if [ "$1" = 0 ]; then passed=$((passed + 1)); echo "PASS: $2"; else failed=$((failed + 1)); echo "FAIL: $2"; fi
+}
+
+# A SunTestEnvLib suite passes when it exits 0 and prints OVERALL RESULT: PASSED.
+suite() {
+  out=$(dotnet run --no-build --project "$1" </dev/null)
+  rc=$?
+  echo "$out"
+  [ "$rc" = 0 ] && grep -qx 'OVERALL RESULT: PASSED' <<<"$out"
+  verdict $? "$1"
+}
+
+suite 006_01SourceTestSimple/src/01_SourceTestSimple
+suite 001_02StringDelimiterTest/src/02_StringDelimiterTest
+suite 003_04IniFileTokenizer/src/02_TestEnvironment/04_IniFileTokenizer
+
+echo "$passed passed, $failed failed"
+[ "$failed" = 0 ]
