@@ -24,18 +24,18 @@ namespace _03_TokenizerTestBasic
 
 			tokenizer = new BasicTokenizer(InputSource.CreateFromFile(Path.Combine(Environment.CurrentDirectory, "TestFiles", "03_TokenizerTestBasic", "TokenizerBasic_Test2.txt"), reportEndOfLine: true));
 
-			currentToken = tokenizer.ProcessToken();
+			currentToken = null;
 			while (currentToken is TokenEOF == false)
 			{
 				try
 				{
-					Print(currentToken);
+					if (currentToken != null) Print(currentToken);
 					currentToken = tokenizer.ProcessToken();
 				}
 				catch (TokenizerException ex)
 				{
 					PrintException(ex);
-					currentToken = tokenizer.ProcessToken();    // start again at next line
+					currentToken = null;    // start again at next token
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace GenericTokenizer.DefaultToken
 
                     TokenStr = strBld.ToString();
                     strBld.Remove(0, 2);// removing /*
-                    if (strBld.Length > 2)// removing */ (if exists) (because comment might only be /*)
+                    if (strBld.Length >= 2)// removing */ (if exists) (because comment might only be /*)
                     {
                         strBld.Remove(strBld.Length - 2, 2);
                     }

@@ -13,11 +13,8 @@ namespace GenericTokenizer.Util
         // delimiter characters list
         private List<char> delimiterList;
 
-        //indicates a pending action of a new line event
-        private bool newLineEventPending;
-
-        //arguments for the pending new line event
-        private NextLineEventArgs newLineEventArgs;
+        //arguments of the pending new line events, in line order
+        private readonly Queue<NextLineEventArgs> pendingNewLineEvents = new Queue<NextLineEventArgs>();
 
         //indicates, that we are to process the first line currently, 
         //so no new line event should be triggered, only LineProcessingStart
@@ -37,7 +34,6 @@ namespace GenericTokenizer.Util
         /// <param name="reportEol">Should EOL reported as delimiter?</param>
         public StringDelimiter(String filePathName, bool reportEol)
         {
-            newLineEventPending = false;
             waitingFirstLine = true;
             reportEndOfLine = reportEol;
             source = InputSource.CreateFromFile(filePathName);
@@ -94,6 +90,7 @@ namespace GenericTokenizer.Util
                 return string.Empty;
             //skip delimiters at beginning
             this.SkipDelimiter();
+            ProcessPendingNewLineEvent();
             if (ReportEndOfLine && source.GetCurrentChar() == InputSource.EOL)
             {
                 source.ConsumeCurrentChar();
@@ -150,7 +147,6 @@ namespace GenericTokenizer.Util
             {
                 source.ConsumeCurrentChar();
                 c = source.GetCurrentChar();
-                ProcessPendingNewLineEvent();
             };
         }
 
@@ -164,15 +160,14 @@ namespace GenericTokenizer.Util
         }
 
         /// <summary>
-        /// Processes a pending call of new line event
+        /// Processes the pending calls of new line event
         /// </summary>
         private void ProcessPendingNewLineEvent()
         {
-            if (newLineEventPending)
+            while (pendingNewLineEvents.Count > 0)
             {
                 //new line event
-                newLineEventPending = false;
-                OnNextLineProcessing(newLineEventArgs);
+                OnNextLineProcessing(pendingNewLineEvents.Dequeue());
             }
         }
 
@@ -205,9 +200,8 @@ namespace GenericTokenizer.Util
                 OnNextLineProcessing(e);
                 return;
             }
-            newLineEventArgs = e;
             //set pending
-            newLineEventPending = true;
+            pendingNewLineEvents.Enqueue(e);
         }
 
         /// <summary>
