@@ -17,9 +17,20 @@ suite() {
   verdict $? "$1"
 }
 
+# A program that prints rather than tests passes when its output is the expected one under tests/expected/.
+output() {
+  out=$(dotnet run --no-build --project "$1" </dev/null)
+  rc=$?
+  [ "$rc" = 0 ] && diff <(echo "$out") "tests/expected/$2"
+  verdict $? "$1 output"
+}
+
 suite 006_01SourceTestSimple/src/01_SourceTestSimple
 suite 001_02StringDelimiterTest/src/02_StringDelimiterTest
 suite 003_04IniFileTokenizer/src/02_TestEnvironment/04_IniFileTokenizer
+suite tests/LibraryTest
+output 002_TokenizerTestBasic/src/TokenizerTestBasic 03_TokenizerTestBasic.txt
+output 004_05InputFromString/src/_05_InputFromString 05_InputFromString.txt
 
 echo "$passed passed, $failed failed"
 [ "$failed" = 0 ]
