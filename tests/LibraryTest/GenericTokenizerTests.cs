@@ -39,9 +39,20 @@ namespace LibraryTest
             AssertInvalid(ctx, source => new DefaultTokenNumber(source), "1.2.3");
         }
 
+        public static void NumberAndSymbolLeaveLineEnd(TestCaseCtx ctx)
+        {
+            InputSource source = InputSource.CreateFromString("42\nx\n");
+            new DefaultTokenNumber(source);
+            ctx.AssertEqual(source.GetCurrentChar(), InputSource.EOL, "after a number");
+            source.ConsumeCurrentChar();
+            new DefaultTokenSymbol(source);
+            ctx.AssertEqual(source.GetCurrentChar(), InputSource.EOL, "after a symbol");
+        }
+
         public static void QuotedStringTokens(TestCaseCtx ctx)
         {
             AssertValue(ctx, new DefaultTokenSingleQuotedString(InputSource.CreateFromString("'abc'")), "abc", "single quoted");
+            AssertValue(ctx, new DefaultTokenDoubleQuotedString(InputSource.CreateFromString("\"a b\"")), "a b", "double quoted with a space");
             AssertValue(ctx, new DefaultTokenDoubleQuotedString(InputSource.CreateFromString("\"\"")), "", "empty double quoted");
             AssertInvalid(ctx, source => new DefaultTokenDoubleQuotedString(source), "\"abc");
         }
@@ -69,9 +80,9 @@ namespace LibraryTest
             ctx.AssertEqual(source.CurrentLineNum, 1, "line after Reset");
         }
 
-        private static string TestFile()
+        private static string TestFile(string name = "StringDelimiterTest2.txt")
         {
-            return Path.Combine(Environment.CurrentDirectory, "TestFiles", "02_StringDelimiterTest", "StringDelimiterTest2.txt");
+            return Path.Combine(Environment.CurrentDirectory, "TestFiles", "02_StringDelimiterTest", name);
         }
 
         public static void DelimiterListMatchesEndOfLine(TestCaseCtx ctx)
@@ -106,6 +117,18 @@ namespace LibraryTest
         {
             ctx.AssertEqual(SymbolsAndEvents(true), "<1> EOL <2> EOL <3> 3.14,sun EOL <4> EOL <5> 1,23 456789 EOL <6> EOL", "EOL reported");
             ctx.AssertEqual(SymbolsAndEvents(false), "<1> <2> <3> 3.14,sun <4> <5> 1,23 456789", "EOL not reported");
+        }
+
+        public static void CloseReleasesFile(TestCaseCtx ctx)
+        {
+            var strDelimiter = new StringDelimiter(TestFile("StringDelimiterTest3.txt"), false);
+            while (!strDelimiter.IsFinished())
+            {
+                strDelimiter.GetNextSymbol();
+            }
+            strDelimiter.Close();
+            ctx.Assert(!Program.Throws<IOException>(() => new FileStream(TestFile("StringDelimiterTest3.txt"), FileMode.Open, FileAccess.Read, FileShare.None).Close()),
+                       "file opened unshared after Close");
         }
     }
 }

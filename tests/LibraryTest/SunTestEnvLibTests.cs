@@ -54,6 +54,25 @@ namespace LibraryTest
             ctx.Assert(false);
         }
 
+        private static void ThrowingCase(TestCaseCtx ctx)
+        {
+            throw new InvalidOperationException("thrown by the case");
+        }
+
+        public static void ThrowingCaseAndSameName(TestCaseCtx ctx)
+        {
+            var recorder = new RecordingProcessor();
+            ITestEnvCtx env = SunTestEnv.Create("inner", recorder);
+            env.AddTestCase(ThrowingCase);
+            env.AddTestCase(PassingCase);
+            env.AddTestCase(FailingCase, "PassingCase");
+
+            ctx.AssertEqual(env.RunAllTestCases(), 2, "failed test cases");
+            ctx.AssertEqual(string.Join("; ", recorder.Calls),
+                            "step failed; ThrowingCase FAILED; PassingCase PASSED; step failed; PassingCase FAILED; 1 passed, 2 failed: ThrowingCase, PassingCase",
+                            "processor calls");
+        }
+
         public static void RunReportsVerdicts(TestCaseCtx ctx)
         {
             var recorder = new RecordingProcessor();

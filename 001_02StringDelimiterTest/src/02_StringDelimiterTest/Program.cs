@@ -84,6 +84,7 @@ namespace _02_StringDelimiterTest
                 symbIndex++;
             }
             while (!strDelimiter.IsFinished());
+            strDelimiter.Close();
 
             ctx.AssertEqual(symbIndex, expectedSymbols.Length, "Processed symbols");
         }

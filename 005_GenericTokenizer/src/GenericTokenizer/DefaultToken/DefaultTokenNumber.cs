@@ -18,12 +18,12 @@ namespace GenericTokenizer.DefaultToken
         protected override void extract()
         {
             StringBuilder stb = new StringBuilder();
-            char c = source.ConsumeCurrentChar();
+            char c = source.GetCurrentChar();
             while (!Char.IsWhiteSpace(c) && c != InputSource.EOL && c != InputSource.EOF)
             {// extract number
 
-                stb.Append(c);
-                c = source.ConsumeCurrentChar();
+                stb.Append(source.ConsumeCurrentChar());
+                c = source.GetCurrentChar();
             }
             if (double.TryParse(stb.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out double tmpDouble))
             { // decimal

@@ -16,11 +16,11 @@ namespace GenericTokenizer.DefaultToken
         protected override void extract()
         {	// varName as default
             StringBuilder sb = new StringBuilder();
-            char c = source.ConsumeCurrentChar();
+            char c = source.GetCurrentChar();
             while (!Char.IsWhiteSpace(c) && c != InputSource.EOL && c != InputSource.EOF)
             {
-                sb.Append(c);
-                c = source.ConsumeCurrentChar();
+                sb.Append(source.ConsumeCurrentChar());
+                c = source.GetCurrentChar();
             }
             TokenStr = sb.ToString();
             TokenValue = TokenStr;

@@ -128,6 +128,14 @@ namespace GenericTokenizer.Util
         }
 
         /// <summary>
+        /// Closes the file
+        /// </summary>
+        public void Close()
+        {
+            source.Close();
+        }
+
+        /// <summary>
         /// Gets a value indicating whether the specified String ist empty. (end of file reached)
         /// </summary>
         /// <returns>True if EOF is reached</returns>

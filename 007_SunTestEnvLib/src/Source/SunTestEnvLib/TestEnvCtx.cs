@@ -39,7 +39,7 @@ namespace SunTestEnvLib {
         /// </summary>
         /// <returns>Number of failed testcases</returns>
         public int RunAllTestCases() {
-            _resultTestCases = new Dictionary<string, bool>();
+            _resultTestCases = new List<KeyValuePair<string, bool>>();
             var testRunStopwatch = System.Diagnostics.Stopwatch.StartNew();
 
             _isTestRunning = true;
@@ -50,14 +50,18 @@ namespace SunTestEnvLib {
                 var testCaseStopwatch = System.Diagnostics.Stopwatch.StartNew();
                 var testCaseName = testcase.Name;
                 _testEnvProcessor.TestCaseStart(testCaseName);
-                testcase.Method.Invoke(_testCaseCtx);
+                try {
+                    testcase.Method.Invoke(_testCaseCtx);
+                } catch (System.Exception e) {
+                    AddTestStepFail("Exception: " + e.Message);
+                }
                 var durationMs = testCaseStopwatch.ElapsedMilliseconds;
-                _resultTestCases.Add(testCaseName, _currentTestCaseVerdict);
+                _resultTestCases.Add(new KeyValuePair<string, bool>(testCaseName, _currentTestCaseVerdict));
                 _testEnvProcessor.TestCaseEnd(testCaseName, _currentTestCaseVerdict, durationMs);
             }
 
-            int numPassedTestCases = _resultTestCases.Values.Count(x => x == true);
-            int numFailedTestCases = _resultTestCases.Values.Count(x => x == false);
+            int numPassedTestCases = _resultTestCases.Count(x => x.Value == true);
+            int numFailedTestCases = _resultTestCases.Count(x => x.Value == false);
             var failedTestCaseNames = _resultTestCases.Where(x => x.Value == false).Select(x => x.Key).ToList().AsReadOnly();
 
             var durationTestRunMs = testRunStopwatch.ElapsedMilliseconds;
@@ -96,7 +100,7 @@ namespace SunTestEnvLib {
         private ITestEnvProcessor _testEnvProcessor;
         private TestCaseCtx _testCaseCtx;
         private List<SunTestCase> _testcases;
-        private Dictionary<string, bool> _resultTestCases;
+        private List<KeyValuePair<string, bool>> _resultTestCases;
 
         private bool _currentTestCaseVerdict;
         private bool _isTestRunning;

@@ -37,7 +37,7 @@ namespace GenericTokenizer.DefaultToken._internal
                 sb.Append(source.ConsumeCurrentChar());
                 char current = source.GetCurrentChar();
 
-                while (current != InputSource.EOF && !Char.IsWhiteSpace(current) && 
+                while (current != InputSource.EOF && 
                     current != InputSource.EOL && current != QuoteSymbol)
                 {
                     sb.Append(source.ConsumeCurrentChar());
