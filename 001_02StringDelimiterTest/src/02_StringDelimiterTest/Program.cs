@@ -16,7 +16,7 @@ namespace _02_StringDelimiterTest
 
             var testCasesInstances = new StringDelimiterTests();
             foreach (var test_case in testCasesInstances)
-                testCtx.AddTestCase((SunTestEnvLib.SunTestCaseAction)test_case.RunTestCase, test_case.TestCaseName);
+                testCtx.AddTestCase(test_case.RunTestCase, test_case.TestCaseName);
 
             return testCtx.RunAllTestCases();
         }
