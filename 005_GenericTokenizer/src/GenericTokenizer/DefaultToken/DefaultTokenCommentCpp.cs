@@ -20,7 +20,7 @@ namespace GenericTokenizer.DefaultToken
                 strBld.Append(source.ConsumeCurrentChar());
                 strBld.Append(source.ConsumeCurrentChar());
                 char current = source.GetCurrentChar();
-                while (current != '\n' && current != 0)
+                while (current != '\n' && current != InputSource.EOF)
                 {
                     strBld.Append(source.ConsumeCurrentChar());
                     current = source.GetCurrentChar();
