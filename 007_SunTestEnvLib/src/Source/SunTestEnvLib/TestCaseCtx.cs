@@ -60,9 +60,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertEqual<T>(T actual, T expected, string stepName = "") where T : System.IEquatable<T> {
-            bool failed = actual.Equals(expected);
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = actual.Equals(expected);
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         /// <summary>
@@ -74,9 +74,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertNotEqual<T>(T actual, T expected, string stepName = "") where T : System.IEquatable<T> {
-            bool failed = !actual.Equals(expected);
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = !actual.Equals(expected);
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         /// <summary>
@@ -88,9 +88,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertGreater<T>(T actual, T expected, string stepName = "") where T : System.IComparable<T> {
-            bool failed = actual.CompareTo(expected) > 0;
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = actual.CompareTo(expected) > 0;
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         /// <summary>
@@ -102,9 +102,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertGreaterEqual<T>(T actual, T expected, string stepName = "") where T : System.IComparable<T> {
-            bool failed = actual.CompareTo(expected) >= 0;
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = actual.CompareTo(expected) >= 0;
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         /// <summary>
@@ -116,9 +116,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertLess<T>(T actual, T expected, string stepName = "") where T : System.IComparable<T> {
-            bool failed = actual.CompareTo(expected) < 0;
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = actual.CompareTo(expected) < 0;
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         /// <summary>
@@ -130,9 +130,9 @@ namespace SunTestEnvLib {
         /// <param name="stepName">Optionally a name might be provided that can be used in the log output</param>
         /// <returns>True in case the expectation is fulfilled, otherwise false is returned</returns>
         public bool AssertLessEqual<T>(T actual, T expected, string stepName = "") where T : System.IComparable<T> {
-            bool failed = actual.CompareTo(expected) <= 0;
-            Assert(failed, actual, expected, stepName);
-            return failed;
+            bool passed = actual.CompareTo(expected) <= 0;
+            Assert(passed, actual, expected, stepName);
+            return passed;
         }
 
         internal void SetTestEnvCtx(ITestEnvCtx testEnvCtx) {
