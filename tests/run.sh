@@ -25,12 +25,12 @@ output() {
   verdict $? "$1 output"
 }
 
-suite 006_01SourceTestSimple/src/01_SourceTestSimple
-suite 001_02StringDelimiterTest/src/02_StringDelimiterTest
-suite 003_04IniFileTokenizer/src/02_TestEnvironment/04_IniFileTokenizer
+suite src/01_SourceTestSimple
+suite src/02_StringDelimiterTest
+suite src/04_IniFileTokenizer
 suite tests/LibraryTest
-output 002_TokenizerTestBasic/src/TokenizerTestBasic 03_TokenizerTestBasic.txt
-output 004_05InputFromString/src/_05_InputFromString 05_InputFromString.txt
+output src/03_TokenizerTestBasic 03_TokenizerTestBasic.txt
+output src/05_InputFromString 05_InputFromString.txt
 
 echo "$passed passed, $failed failed"
 [ "$failed" = 0 ]
